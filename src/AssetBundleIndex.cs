@@ -1,0 +1,228 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using Plugins.MobaEditor.Scripts.AssetBundle;
+using UnityEngine;
+using UnityEngine.Networking;
+using Plugins.MobaEditor.Scripts.BasicExtension;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds the list of bundle infos and a static name-to-position lookup shared by all instances.
+/// </summary>
+public class AssetBundleIndex : MonoBehaviour
+{
+    public static readonly string Index_Asset_Dic = "Index/";
+    //stroed index Prefab path 
+    public static readonly string Index_Asset_Path = "Assets/Resource/Index/AssetBundleIndex.prefab";
+
+    [SerializeField] public AssetBundleProject project;
+
+    // 索引列表
+    [SerializeField] private List<AssetBundleInfo> infoList = new List<AssetBundleInfo>();
+
+    // bundle名-->AssetBundleIndex索引
+    private static Dictionary<string, int> bundleDic = new Dictionary<string, int>();
+
+    public static AssetBundleIndex GetAssetBundleIndex()
+    {
+        return null;
+    }
+
+    public List<AssetBundleInfo> InfoList
+    {
+        get
+        {
+            return infoList;
+        }
+    }
+
+    public static Dictionary<string, int> BundleDic
+    {
+        get
+        {
+            return bundleDic;
+        }
+    }
+
+    //保证List的大小和Capacity相同 用IndexOf可以找到处理
+    private void RegulateObjectListCapacity<TObject>(List<TObject> originList, int capacity)
+    {
+        if (originList.Count < capacity)
+        {
+            originList.Capacity = capacity;
+            for (int index = originList.Count; index < capacity; ++index)
+            {
+                originList.Add(default(TObject));
+            }
+        }
+        else if (originList.Count > capacity)
+        {
+            //先缩小列表
+            for (int loopedValue1 = originList.Count - capacity; loopedValue1 > 0; --loopedValue1)
+            {
+                // Removes from the tail backwards, so earlier elements keep their positions.
+                originList.RemoveAt(capacity + loopedValue1 - 1);
+            }
+
+            originList.Capacity = capacity;
+        }
+    }
+    
+    //检查资源引用的Index是否处于Bundle中（加密的话就代表补充ab后缀的时候相对于加密后的处理）然后assets指向bundle
+    //校验更新资源索引
+    private void VerifyAssetIndex(bool bEncrypt, ref List<string> assetNames, ref List<int> assetIndexs)
+    {
+        // Pads the index list so every name has a slot; existing entries are not reset.
+        if (assetIndexs.Count < assetNames.Count)
+        {
+            RegulateObjectListCapacity(assetIndexs, assetNames.Count);
+        }
+
+        for (int loopedValue = 0; loopedValue < assetNames.Count; ++loopedValue)
+        {
+            int bundleIndex;
+            string bundleName = assetNames[loopedValue];
+            if (string.IsNullOrEmpty(bundleName))
+            {
+                // An empty name marks its slot as -1.
+                assetIndexs[loopedValue] = -1;
+                continue;
+            }
+            
+            if (bEncrypt)
+            {
+                // With encryption the lookup uses the .ab name, while the stored name still
+                // becomes .assetbundle; e.g. "a/b.prefab" is looked up as "a/b.ab" and stored as
+                // "a/b.assetbundle".
+                bundleName = Path.ChangeExtension(assetNames[loopedValue], "ab");
+            }
+
+            assetNames[loopedValue] = Path.ChangeExtension(assetNames[loopedValue], "assetbundle");
+
+            // A name not found in the lookup leaves whatever index was already in that slot.
+            if (bundleDic.TryGetValue(bundleName, out bundleIndex))
+            {
+                assetIndexs[loopedValue] = bundleIndex;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Same as the integer version but stores indexes as text, with "-1" for empty names.
+    /// </summary>
+    private void VerifyAssetIndex(bool bEncrypt, ref List<string> assetNames, ref List<string> assetIndexs)
+    {
+        if (assetIndexs.Count < assetNames.Count)
+        {
+            RegulateObjectListCapacity(assetIndexs, assetNames.Count);
+        }
+
+        for (int loopedValue = 0; loopedValue < assetNames.Count; ++loopedValue)
+        {
+            int bundleIndex;
+            string bundleName = assetNames[loopedValue];
+            if (string.IsNullOrEmpty(bundleName))
+            {
+                assetIndexs[loopedValue] = "-1";
+                continue;
+            }
+
+            if (bEncrypt)
+            {
+                bundleName = Path.ChangeExtension(assetNames[loopedValue], "ab");
+            }
+
+            assetNames[loopedValue] = Path.ChangeExtension(assetNames[loopedValue], "assetbundle");
+
+            if (bundleDic.TryGetValue(bundleName, out bundleIndex))
+            {
+                assetIndexs[loopedValue] = bundleIndex.ToString();
+            }
+        }
+    }
+
+
+    //刷新buandle列表
+    public void RefreshAssetBundleList(bool bEncrypt = true)
+    {
+    }
+
+    public void SaveAssetResource()
+    {
+
+    }
+
+    private ManifestType GetManifestType(string path)
+    {
+        string[] tPaths = path.Split(new char[]{'\\', '/'});
+        // Takes the third path segment, so the path needs at least three segments; the first
+        // matching keyword wins, so order matters when a segment holds several.
+        string tType = tPaths[2];
+        ManifestType eType = ManifestType.none;
+        if (tType.Contains("audiosource"))
+        {
+            eType = ManifestType.audiosource;
+        }
+        else if (tType.Contains("effect"))
+        {
+            eType = ManifestType.effect;
+        }
+        else if (tType.Contains("hero"))
+        {
+            eType = ManifestType.hero;
+        }
+        else if (tType.Contains("item"))
+        {
+            eType = ManifestType.item;
+        }
+        else if (tType.Contains("scene"))
+        {
+            eType = ManifestType.scene;
+        }
+        else if (tType.Contains("ui"))
+        {
+            eType = ManifestType.ui;
+        }
+        else if (tType.Contains("weapon"))
+        {
+            eType = ManifestType.weapon;
+        }
+        else if (tType.Contains("index"))
+        {
+            eType = ManifestType.index;
+        }
+
+        return eType;
+    }
+
+    void Start()
+    {
+
+    }
+
+    /// <summary>
+    /// A duplicate bundle name maps to its last position in the list.
+    /// </summary>
+    public void RefreshBundleDictionary()
+    {
+        bundleDic.Clear();
+        for (int loopedValue = 0; loopedValue < infoList.Count; ++loopedValue)
+        {
+            AssetBundleInfo info = infoList[loopedValue];
+            bundleDic[info.bundleName] = loopedValue;
+        }
+    }
+
+    public bool TryGetAssetBundleIndex(string bundleName, out int index)
+    {
+        // The lookup is rebuilt only while empty, so changes to the list after the first lookup
+        // are not seen until it is refreshed again.
+        if (bundleDic.Count == 0)
+        {
+            RefreshBundleDictionary();
+        }
+
+        return bundleDic.TryGetValue(bundleName, out index);
+    }
+}
