@@ -32,7 +32,7 @@ namespace Plugins.MobaEditor.Scripts.BasicExtension
             return null;
         }
 
-        public static void TraverseAllTransform(Transform root, Action<Transform> executeAction)
+        public static void TraverseAllTransform(this Transform root, Action<Transform> executeAction)
         {
             if (root == null || executeAction == null)
             {
