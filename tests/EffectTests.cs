@@ -1,0 +1,91 @@
+using UnityEditor.Animations;
+using UnityEngine;
+using UT_Core;
+using UT_Utility;
+using Xunit;
+
+public class EffectTests
+{
+    public EffectTests()
+    {
+        Host.Reset();
+    }
+
+    [Fact]
+    public void PlayedEffectWaitsItsDelayThenFollowsTheBoneForItsDuration()
+    {
+        var root = new GameObject("hero");
+        var hand = root.Child("model").Child("Hand");
+        var controller = new AnimatorController();
+        controller.AddMotion(new AnimationClip { name = "attack" });
+        root.transform.Find("model").gameObject.AddComponent<Animator>().runtimeAnimatorController = controller;
+        var play = root.AddComponent<EffectPlay>();
+
+        var fx = new GameObject("fx");
+        var particles = fx.Child("spark", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        var bind = fx.AddComponent<EffectBind>();
+        bind.bindType = BindType.follow;
+        bind.boneName = "hand";
+        bind.positionOffset = new Vector3(0, 1, 0);
+        bind.delay = 0.2f;
+        bind.duration = 0.5f;
+        play["attack"] = fx.transform;
+
+        play.Play("attack");
+        Assert.True(play.animator.GetCurrentAnimatorStateInfo(0).IsName("attack"));
+        Assert.Same(hand.transform, bind.bone);
+        Host.Run(0.1f, 0.05f);
+        Assert.False(particles.isPlaying);
+        Host.Run(0.15f, 0.05f);
+        Assert.True(particles.isPlaying);
+
+        hand.transform.position = new Vector3(3, 0, 4);
+        Host.Frame(0.05f);
+        Assert.Equal(new Vector3(3, 1, 4), fx.transform.position);
+        Host.Run(0.5f, 0.05f);
+        Assert.True(bind.isEnd);
+        hand.transform.position = Vector3.zero;
+        Host.Frame(0.05f);
+        Assert.Equal(new Vector3(3, 1, 4), fx.transform.position);
+    }
+
+    [Fact]
+    public void PositionBindIsPlacedOnceAtTheTarget()
+    {
+        var target = new GameObject("target").transform;
+        target.position = new Vector3(1, 2, 3);
+        target.eulerAngles = new Vector3(0, 90, 0);
+        var bind = new GameObject("fx").AddComponent<EffectBind>();
+        bind.bindType = BindType.position;
+        bind.rotateOffset = new Vector3(0, 10, 0);
+        bind.Play(target);
+        Assert.Equal(new Vector3(1, 2, 3), bind.transform.position);
+        Assert.Equal(100, bind.transform.eulerAngles.y, 3);
+    }
+
+    [Fact]
+    public void FiniteTimeCountsOnlyWhileRunning()
+    {
+        var timer = new FiniteTime();
+        Assert.True(timer.isEnd);
+        timer.Start(1, 0, false);
+        Host.Run(0.4f, 0.1f);
+        timer.Pause();
+        Host.Run(1f, 0.1f);
+        Assert.Equal(0.6f, timer.restTime, 3);
+        Assert.False(timer.isEnd);
+        timer.Resume();
+        Host.Run(0.5f, 0.1f);
+        Assert.Equal(0.9f, timer.progress, 3);
+        Host.Run(0.2f, 0.1f);
+        Assert.True(timer.isEnd);
+
+        timer.Start(-1, 0, false);
+        Host.Run(5f, 1f);
+        Assert.False(timer.isEnd);
+        Assert.Equal(-1, timer.restTime);
+        timer.Stop();
+        Assert.True(timer.isEnd);
+        Assert.Equal(0, timer.progress);
+    }
+}
