@@ -64,14 +64,6 @@ namespace SC.Basic.FixNum
         public static bool operator <=(Fix a, Fix b) { return a.raw <= b.raw; }
         public static bool operator >=(Fix a, Fix b) { return a.raw >= b.raw; }
 
-        /// <summary>
-        /// Integer square root of the raw value, scaled back, so Sqrt(4) is 2.
-        /// </summary>
-        public static Fix Sqrt(Fix value)
-        {
-            return new Fix((int)Math.Sqrt((double)value.raw * ONE));
-        }
-
         public bool Equals(Fix other) { return raw == other.raw; }
         public override bool Equals(object obj) { return obj is Fix && Equals((Fix)obj); }
         public override int GetHashCode() { return raw; }

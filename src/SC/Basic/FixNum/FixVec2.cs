@@ -39,11 +39,12 @@ namespace SC.Basic.FixNum
         }
 
         /// <summary>
-        /// Makes this vector unit length in place and returns it; a zero vector stays zero.
+        /// Makes this vector unit length in place and returns it; a zero vector stays zero. The
+        /// length comes from the raw values, as squaring in Fix would round short vectors away.
         /// </summary>
         public FixVec2 Normalize()
         {
-            Fix length = Fix.Sqrt(Dot(this));
+            Fix length = new Fix((int)Math.Sqrt((double)x.Raw * x.Raw + (double)y.Raw * y.Raw));
             if (length != 0)
             {
                 x = x / length;
