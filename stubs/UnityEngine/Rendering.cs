@@ -13,15 +13,15 @@ namespace UnityEngine
         private static readonly Dictionary<string, Shader> sShaders = new Dictionary<string, Shader>();
         [NonSerialized] internal readonly HashSet<string> mProperties = new HashSet<string>();
 
-        /// <summary>The shader of that name; the host names the properties its source declares on the first call.</summary>
+        /// <summary>The shader of that name; the host may name properties its source declares.</summary>
         public static Shader Find(string name, params string[] properties)
         {
             Shader shader;
             if (!sShaders.TryGetValue(name, out shader))
             {
                 sShaders[name] = shader = new Shader { name = name };
-                shader.mProperties.UnionWith(properties);
             }
+            shader.mProperties.UnionWith(properties);
             return shader;
         }
     }
