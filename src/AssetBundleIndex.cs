@@ -6,6 +6,10 @@ using UnityEngine;
 using UnityEngine.Networking;
 using Plugins.MobaEditor.Scripts.BasicExtension;
 using UnityEngine.UI;
+using Assets.Plugins.MobaEditor.Scripts.Config;
+#if UNITY_EDITOR
+using UnityEditor;
+#endif
 
 /// <summary>
 /// Holds the list of bundle infos and a static name-to-position lookup shared by all instances.
@@ -24,9 +28,16 @@ public class AssetBundleIndex : MonoBehaviour
     // bundle名-->AssetBundleIndex索引
     private static Dictionary<string, int> bundleDic = new Dictionary<string, int>();
 
+    // RefreshAssetBundleList改过的配置
+    private List<BaseConfig> changedConfigList = new List<BaseConfig>();
+
     public static AssetBundleIndex GetAssetBundleIndex()
     {
+#if UNITY_EDITOR
+        return AssetDatabase.LoadAssetAtPath<AssetBundleIndex>(Index_Asset_Path);
+#else
         return null;
+#endif
     }
 
     public List<AssetBundleInfo> InfoList
@@ -146,11 +157,65 @@ public class AssetBundleIndex : MonoBehaviour
     //刷新buandle列表
     public void RefreshAssetBundleList(bool bEncrypt = true)
     {
+#if UNITY_EDITOR
+        // With bEncrypt the index holds the .ab names, which VerifyAssetIndex looks up.
+        infoList.Clear();
+        string[] bundleNames = AssetDatabase.GetAllAssetBundleNames();
+        for (int loopedValue = 0; loopedValue < bundleNames.Length; ++loopedValue)
+        {
+            AssetBundleInfo info = new AssetBundleInfo();
+            info.index = loopedValue;
+            info.bundleName = bEncrypt ? Path.ChangeExtension(bundleNames[loopedValue], "ab") : bundleNames[loopedValue];
+            info.project = project;
+            info.bEncrypted = bEncrypt;
+            info.assetList.AddRange(AssetDatabase.GetAssetPathsFromAssetBundle(bundleNames[loopedValue]));
+            info.type = GetManifestType(info.assetList[0]);
+            foreach (string dependency in AssetDatabase.GetAssetBundleDependencies(bundleNames[loopedValue], false))
+            {
+                info.dependencies.Add(Array.IndexOf(bundleNames, dependency));
+            }
+            infoList.Add(info);
+        }
+
+        RefreshBundleDictionary();
+
+        changedConfigList.Clear();
+        foreach (AssetBundleInfo info in infoList)
+        {
+            foreach (string assetPath in info.assetList)
+            {
+                HeroConfig heroConfig = AssetDatabase.LoadAssetAtPath<HeroConfig>(assetPath);
+                if (heroConfig != null)
+                {
+                    VerifyAssetIndex(bEncrypt, ref heroConfig.WeaponConfigAssetBundleNameList, ref heroConfig.WeaponConfigAssetBundleIndexList);
+                    VerifyAssetIndex(bEncrypt, ref heroConfig.ItemConfigAssetBundleNameList, ref heroConfig.ItemConfigAssetBundleIndexList);
+                    VerifyAssetIndex(bEncrypt, ref heroConfig.EffectConfigAssetBundleNameList, ref heroConfig.EffectConfigAssetBundleIndexList);
+                    VerifyAssetIndex(bEncrypt, ref heroConfig.AudioSourceAssetBundleNameList, ref heroConfig.AudioSourceAssetBundleIndexList);
+                    changedConfigList.Add(heroConfig);
+                }
+
+                WeaponConfig weaponConfig = AssetDatabase.LoadAssetAtPath<WeaponConfig>(assetPath);
+                if (weaponConfig != null)
+                {
+                    VerifyAssetIndex(bEncrypt, ref weaponConfig.ProjectileAssetBundleNameList, ref weaponConfig.ProjectileAssetBundleIndexList);
+                    VerifyAssetIndex(bEncrypt, ref weaponConfig.EffectConfigAssetBundleNameList, ref weaponConfig.EffectConfigAssetBundleIndexList);
+                    changedConfigList.Add(weaponConfig);
+                }
+            }
+        }
+#endif
     }
 
     public void SaveAssetResource()
     {
-
+#if UNITY_EDITOR
+        EditorUtility.SetDirty(this);
+        foreach (BaseConfig config in changedConfigList)
+        {
+            EditorUtility.SetDirty(config);
+        }
+        AssetDatabase.SaveAssets();
+#endif
     }
 
     private ManifestType GetManifestType(string path)

@@ -115,6 +115,11 @@ namespace UT_Utility
         {
             if (animator != null)
             {
+                EffectBind vBind;
+                if (m_effectBinds.TryGetValue(name, out vBind))
+                {
+                    vBind.Stop();
+                }
             }
         }
         #endregion

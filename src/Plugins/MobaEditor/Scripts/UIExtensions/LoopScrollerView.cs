@@ -70,7 +70,7 @@ namespace Plugins.MobaEditor.Scripts.UIExtensions
 		public void UpdateItem(int index)
 		{
 			var item = mItems.Find(i => i.Index == index);
-			if (item != null && OnUpdateItem != null)
+			if (item != null && index < mItemCount && OnUpdateItem != null)
 			{
 				OnUpdateItem(item, index);
 			}
