@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -83,21 +82,14 @@ namespace UnityEditor
             var prefab = asset as GameObject;
             foreach (var source in prefab != null ? prefab.GetComponentsInChildren<Component>(true) : new[] { asset })
             {
-                for (var type = source.GetType(); type != typeof(Component) && type != typeof(Object); type = type.BaseType)
+                foreach (var field in Serialization.Fields(source.GetType()))
                 {
-                    bool engine = type.Assembly == typeof(Object).Assembly;
-                    foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    var value = field.GetValue(source);
+                    foreach (var item in value as IEnumerable<Object> ?? new[] { value as Object })
                     {
-                        if (!field.IsNotSerialized && (engine || field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
+                        if (item != null)
                         {
-                            var value = field.GetValue(source);
-                            foreach (var item in value as IEnumerable<Object> ?? new[] { value as Object })
-                            {
-                                if (item != null)
-                                {
-                                    yield return item;
-                                }
-                            }
+                            yield return item;
                         }
                     }
                 }

@@ -433,22 +433,30 @@ namespace UnityEngine
     /// </summary>
     internal static class Serialization
     {
-        internal static void CopyFields(object source, object target, Dictionary<object, object> map)
+        /// <summary>The fields Unity serializes, of the type and its bases below Component.</summary>
+        internal static IEnumerable<FieldInfo> Fields(Type type)
         {
-            for (var type = source.GetType(); type != typeof(Component) && type != typeof(object); type = type.BaseType)
+            for (; type != typeof(Component) && type != typeof(Object) && type != typeof(object); type = type.BaseType)
             {
                 bool engine = type.Assembly == typeof(Object).Assembly;
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsNotSerialized || field.IsInitOnly || !(engine || field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
+                    if (!field.IsNotSerialized && (engine || field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
                     {
-                        continue;
+                        yield return field;
                     }
-                    object value;
-                    if (TryCopy(field.GetValue(source), field.FieldType, map, out value))
-                    {
-                        field.SetValue(target, value);
-                    }
+                }
+            }
+        }
+
+        internal static void CopyFields(object source, object target, Dictionary<object, object> map)
+        {
+            foreach (var field in Fields(source.GetType()))
+            {
+                object value;
+                if (!field.IsInitOnly && TryCopy(field.GetValue(source), field.FieldType, map, out value))
+                {
+                    field.SetValue(target, value);
                 }
             }
         }
