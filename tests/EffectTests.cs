@@ -64,6 +64,21 @@ public class EffectTests
     }
 
     [Fact]
+    public void SetColorTintsParticlesAndTrails()
+    {
+        var fx = new GameObject("fx");
+        var spark = fx.Child("spark", typeof(ParticleSystem));
+        spark.GetComponent<Renderer>().sharedMaterial = Util.Mat("Particle");
+        var trail = fx.Child("trail", typeof(TrailRenderer)).GetComponent<TrailRenderer>();
+        var red = new Color(1, 0, 0);
+        fx.AddComponent<EffectBind>().SetColor(red);
+        Assert.Equal(red, spark.GetComponent<ParticleSystem>().main.startColor.color);
+        Assert.Equal(red, spark.GetComponent<Renderer>().material.color);
+        Assert.Equal(red, trail.startColor);
+        Assert.Equal(red, trail.endColor);
+    }
+
+    [Fact]
     public void FiniteTimeCountsOnlyWhileRunning()
     {
         var timer = new FiniteTime();
