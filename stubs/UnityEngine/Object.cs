@@ -441,7 +441,7 @@ namespace UnityEngine
                 bool engine = type.Assembly == typeof(Object).Assembly;
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((field.Attributes & FieldAttributes.NotSerialized) == 0 && (engine || field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
+                    if (!field.IsDefined(typeof(NonSerializedAttribute), false) && (engine || field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
                     {
                         yield return field;
                     }
