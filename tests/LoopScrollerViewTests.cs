@@ -25,22 +25,23 @@ public class LoopScrollerViewTests
         view.OnUpdateItem = (item, index) => fills.Add(index);
 
         view.ItemCount = 20;
-        Assert.Equal(Enumerable.Range(0, 6).Select(i => "Item_00" + i), view.Items.Select(i => i.name));
-        Assert.All(view.Items, i => Assert.Same(list.transform, i.transform.parent));
-        Assert.Equal(new Vector3(-100, -20, 0), view.Items[2].transform.localPosition);
+        var items = list.GetComponentsInChildren<LoopScrollItem>(true).Skip(1).ToArray();
+        Assert.Equal(Enumerable.Range(0, 6).Select(i => "Item_00" + i), items.Select(i => i.name));
+        Assert.All(items, i => Assert.Same(list.transform, i.transform.parent));
+        Assert.Equal(new Vector3(-100, -20, 0), items[2].transform.localPosition);
         Assert.Equal(Enumerable.Range(0, 6), fills);
 
         fills.Clear();
         view.ScrollPosition = 90;
-        Assert.Equal(new[] { 6, 7, 2, 3, 4, 5 }, view.Items.Select(i => i.Index));
+        Assert.Equal(new[] { 6, 7, 2, 3, 4, 5 }, items.Select(i => i.Index));
         Assert.Equal(new[] { 6, 7 }, fills);
-        Assert.Equal("Item_006", view.Items[0].name);
-        Assert.Equal(new Vector3(-100, -90, 0), view.Items[0].transform.localPosition);
-        Assert.Equal(new Vector3(-100, 70, 0), view.Items[2].transform.localPosition);
+        Assert.Equal("Item_006", items[0].name);
+        Assert.Equal(new Vector3(-100, -90, 0), items[0].transform.localPosition);
+        Assert.Equal(new Vector3(-100, 70, 0), items[2].transform.localPosition);
 
         fills.Clear();
         view.ItemCount = 3;
-        Assert.Equal(new[] { true, true, true, false, false, false }, view.Items.Select(i => i.gameObject.activeSelf));
+        Assert.Equal(new[] { true, true, true, false, false, false }, items.Select(i => i.gameObject.activeSelf));
         Assert.Equal(new[] { 0, 1, 2 }, fills);
     }
 }

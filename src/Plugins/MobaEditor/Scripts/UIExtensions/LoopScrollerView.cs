@@ -53,11 +53,6 @@ namespace Plugins.MobaEditor.Scripts.UIExtensions
 			}
 		}
 
-		public List<LoopScrollItem> Items
-		{
-			get { return mItems; }
-		}
-
 		/// <summary>
 		/// The top-left corner of the item at index, relative to this view's centre.
 		/// </summary>
