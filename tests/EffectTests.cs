@@ -11,25 +11,33 @@ public class EffectTests
         Host.Reset();
     }
 
-    [Fact]
-    public void PlayedEffectWaitsItsDelayThenFollowsTheBoneForItsDuration()
+    /// <summary>A hero whose "attack" plays a follow effect bound to its hand, 1 above it.</summary>
+    static EffectPlay Hero(out GameObject hand, out EffectBind bind, out ParticleSystem particles)
     {
         var root = new GameObject("hero");
-        var hand = root.Child("model").Child("Hand");
+        hand = root.Child("model").Child("Hand");
         var controller = new AnimatorController();
         controller.AddMotion(new AnimationClip { name = "attack" });
         root.transform.Find("model").gameObject.AddComponent<Animator>().runtimeAnimatorController = controller;
         var play = root.AddComponent<EffectPlay>();
 
         var fx = new GameObject("fx");
-        var particles = fx.Child("spark", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-        var bind = fx.AddComponent<EffectBind>();
+        particles = fx.Child("spark", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        bind = fx.AddComponent<EffectBind>();
         bind.bindType = BindType.follow;
         bind.boneName = "hand";
         bind.positionOffset = new Vector3(0, 1, 0);
         bind.delay = 0.2f;
         bind.duration = 0.5f;
         play["attack"] = fx.transform;
+        return play;
+    }
+
+    [Fact]
+    public void PlayedEffectWaitsItsDelayThenFollowsTheBoneForItsDuration()
+    {
+        var play = Hero(out var hand, out var bind, out var particles);
+        var fx = bind.gameObject;
 
         play.Play("attack");
         Assert.True(play.animator.GetCurrentAnimatorStateInfo(0).IsName("attack"));
@@ -47,6 +55,25 @@ public class EffectTests
         hand.transform.position = Vector3.zero;
         Host.Frame(0.05f);
         Assert.Equal(new Vector3(3, 1, 4), fx.transform.position);
+    }
+
+    [Fact]
+    public void EffectPlayedAgainAfterItsEndWaitsItsDelayAndFollowsAgain()
+    {
+        var play = Hero(out var hand, out var bind, out var particles);
+        play.Play("attack");
+        Host.Run(1f, 0.05f);
+        Assert.True(bind.isEnd);
+        particles.Stop();
+
+        play.Play("attack");
+        hand.transform.position = new Vector3(2, 0, 0);
+        Host.Run(0.1f, 0.05f);
+        Assert.False(bind.isEnd);
+        Assert.False(particles.isPlaying);
+        Host.Run(0.2f, 0.05f);
+        Assert.True(particles.isPlaying);
+        Assert.Equal(new Vector3(2, 1, 0), bind.transform.position);
     }
 
     [Fact]

@@ -49,8 +49,9 @@ namespace UT_Core
         {
             m_isComplete = false;
             // Delay starts counting immediately. Duration and playback start in Refesh once the
-            // delay ends.
+            // delay ends, so a duration left from an earlier play is stopped here.
             m_delay.Start(delay, 0, false);
+            m_duration.Stop();
             if (target != null)
             {
                 if (bindType == BindType.position)
