@@ -99,6 +99,17 @@ public class CollisionTests
     }
 
     [Fact]
+    public void CircleMovedThroughShapeCollidesAtItsNewPlace()
+    {
+        Shape circle = C(0, 0, 1);
+        circle.updatePosition(V(3, 1));
+        Assert.Equal(V(3, 1), circle.Center);
+        Assert.Equal(new Assets.Plugins.SC.Basic.FixNum.FixRect { X = 2, Y = 0, Width = 2, Height = 2 }, circle.Bounds);
+        Assert.True(SeparatingAxisChecker.walkCollision(circle, Box(0, 0, 2.5f, 2)).Intersect);
+        Assert.False(SeparatingAxisChecker.sightCollision(circle, Box(-1, -1, 1, 1)));
+    }
+
+    [Fact]
     public void SightCollisionTestsEveryAxisInEitherOrder()
     {
         var box = Box(0, 0, 2, 2);

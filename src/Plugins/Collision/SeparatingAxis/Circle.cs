@@ -40,5 +40,17 @@ namespace Plugins.Collision.SeparatingAxis
 				return mRadiusSquared;
 			}
 		}
+
+		/// <summary>
+		/// Center becomes pos and Bounds the square around it, of side twice the radius.
+		/// </summary>
+		public override void updatePosition(FixVec2 pos)
+		{
+			Center = pos;
+			mBounds.X = pos.x - mRadius;
+			mBounds.Y = pos.y - mRadius;
+			mBounds.Width = mRadius + mRadius;
+			mBounds.Height = mRadius + mRadius;
+		}
 	}
 }
