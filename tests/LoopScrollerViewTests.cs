@@ -44,4 +44,21 @@ public class LoopScrollerViewTests
         Assert.Equal(new[] { true, true, true, false, false, false }, items.Select(i => i.gameObject.activeSelf));
         Assert.Equal(new[] { 0, 1, 2 }, fills);
     }
+
+    [Fact]
+    public void HiddenRowsAreShownBeforeTheyAreFilled()
+    {
+        var list = new GameObject("list", typeof(RectTransform));
+        var template = new GameObject("template", typeof(RectTransform), typeof(LoopScrollItem));
+        template.Child("label", typeof(UnityEngine.UI.Text));
+        var view = list.AddComponent<LoopScrollerView>();
+        view.Template = template.GetComponent<LoopScrollItem>();
+        view.PoolSize = 5;
+        view.OnUpdateItem = (item, index) => item.GetComponentInChildren<UnityEngine.UI.Text>().text = "entry " + index;
+
+        view.ItemCount = 3;
+        view.ItemCount = 9;
+        var labels = list.GetComponentsInChildren<UnityEngine.UI.Text>();
+        Assert.Equal(Enumerable.Range(0, 5).Select(i => "entry " + i), labels.Select(t => t.text));
+    }
 }

@@ -95,13 +95,15 @@ namespace Plugins.MobaEditor.Scripts.UIExtensions
 			{
 				if (refill || item.Index < first || item.Index >= first + PoolSize)
 				{
-					item.Index = free.Dequeue();
+					// Shown before its index is set, so OnUpdateItem fills an active row.
+					var index = free.Dequeue();
+					item.gameObject.SetActive(index < mItemCount);
+					item.Index = index;
 				}
 				else
 				{
 					item.transform.localPosition = GetPosition(item.Index);
 				}
-				item.gameObject.SetActive(item.Index < mItemCount);
 			}
 		}
 	}
