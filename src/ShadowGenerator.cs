@@ -184,11 +184,12 @@ public class ShadowGenerator : MonoBehaviour {
             while (node != null) {
                 var next = node.Next;
                 var obj = node.Value.body;
-                // A destroyed body leaves its four vertices unchanged for this frame. The next
-                // DecideRenderList pass resyncs the list.
+                // A destroyed body keeps its slot, collapsed to one point so it draws nothing, for as
+                // long as its caster stays listed.
                 if (obj == null) {
-                    // 删除对象，但是没有删除数组 这一帧数组没有重新生成 所以只能暂时跳过 下一贞就重新生成后同步了
                     // 数组也为空时 跳过 由于OnRenderChange已经发生调用
+                    shadowVertexs[nodeIndex * 4 + 3] = shadowVertexs[nodeIndex * 4 + 2] = shadowVertexs[nodeIndex * 4 + 1] = shadowVertexs[nodeIndex * 4] = Vector3.zero;
+                    ++nodeIndex;
                     node = next;
                     continue;
                 }
@@ -243,10 +244,9 @@ public class ShadowGenerator : MonoBehaviour {
         }
 
         if (textureOrginal != null) {
-            // The texture came from GetTemporary, so it is returned to the pool here as well as
-            // destroyed.
+            // The texture came from GetTemporary, so it is returned to the pool, which may hand it
+            // out again.
             RenderTexture.ReleaseTemporary(textureOrginal);
-            UnityEngine.Object.DestroyImmediate(textureOrginal);
             textureOrginal = null;
         }
 
@@ -255,10 +255,9 @@ public class ShadowGenerator : MonoBehaviour {
             shadowCommandBuffer = null;
         }
 
-        if (Camera.main != null) {
-            // Removes every command buffer on the main camera, including any this class did not
-            // add.
-            Camera.main.RemoveAllCommandBuffers();
+        if (Camera.main != null && mainShadowCommandBuffer != null) {
+            // Removes only this class's buffer from the main camera.
+            Camera.main.RemoveCommandBuffer(CameraEvent.AfterForwardOpaque, mainShadowCommandBuffer);
         }
 
         if (mainShadowCommandBuffer != null) {
@@ -406,12 +405,12 @@ public class ShadowGenerator : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reads _Opacity from the first renderer only. It returns 0 when there are no renderers or the
-    /// property is missing.
+    /// Reads _Opacity from the first renderer only. It returns 0 when there are no renderers, the
+    /// first is destroyed or the property is missing.
     /// </summary>
     private float GetAlpha(Renderer[] renderers) {
-        if (renderers != null && renderers.Length > 0 && renderers[0].material.HasProperty("_Opacity")) {
-            return renderers[0].material.GetFloat("_Opacity");
+        if (renderers != null && renderers.Length > 0 && renderers[0] != null && renderers[0].sharedMaterial.HasProperty("_Opacity")) {
+            return renderers[0].sharedMaterial.GetFloat("_Opacity");
         }
         return 0;
     }
@@ -480,7 +479,7 @@ public class ShadowGenerator : MonoBehaviour {
         float dirScaleX = 1;
         float dirScaleZ = 1;
         // Only a direct child named "body" is searched. Without one, the body and renderer fields
-        // keep any stale values from a reused object.
+        // are emptied, also on a reused object.
         var body = ret.obj.transform.Find("body");
         if (body != null) {
             ret.body = body.gameObject;
@@ -491,16 +490,19 @@ public class ShadowGenerator : MonoBehaviour {
                 // Renderers on the NoShadow layer are excluded from the shadow.
                 if (render.gameObject.layer != noShadowLayer) {
                     bodyTmpRenderList.Add(render);
-                    if (render.material.HasProperty("_DirectionScaleX")) {
+                    if (render.sharedMaterial.HasProperty("_DirectionScaleX")) {
                         // When several renderers define the property, the last one read wins.
-                        dirScaleX = render.material.GetFloat("_DirectionScaleX");
+                        dirScaleX = render.sharedMaterial.GetFloat("_DirectionScaleX");
                     }
-                    if (render.material.HasProperty("_DirectionScaleZ")) {
-                        dirScaleZ = render.material.GetFloat("_DirectionScaleZ");
+                    if (render.sharedMaterial.HasProperty("_DirectionScaleZ")) {
+                        dirScaleZ = render.sharedMaterial.GetFloat("_DirectionScaleZ");
                     }
                 }
             }
             ret.bodyRenderer = bodyTmpRenderList.ToArray();
+        } else {
+            ret.body = null;
+            ret.bodyRenderer = null;
         }
         ret.mat.SetFloat("_DirectionScaleX", ShadowDirectionScaleX * dirScaleX);
         ret.mat.SetFloat("_DirectionScaleZ", ShadowDirectionScaleZ * dirScaleZ);
@@ -603,6 +605,15 @@ public class ShadowGenerator : MonoBehaviour {
 
             CalculateLightScale();
             UpdateQuad();
+        }
+    }
+
+    private void OnEnable() {
+        // The binding camera is captured by Start, so this sets up again what OnDisable cleared.
+        // The new main buffer draws the quad, so the quad is shown with it, as at the first start.
+        if (bindingCamera != null) {
+            shadowQuad.enabled = true;
+            Start();
         }
     }
 

@@ -1,39 +1,64 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Rendering;
 using Xunit;
 
 public class ShadowGeneratorTests
 {
-    [Fact]
-    public void CastersInTheBandGetAQuadAndDrawsOutOfItNone()
+    private readonly Camera main;
+    private readonly Camera shadowCamera;
+    private readonly GameObject quad;
+    private readonly ShadowGenerator generator;
+
+    public ShadowGeneratorTests()
     {
         Host.Reset();
-        var main = new GameObject("main", typeof(Camera)) { tag = "MainCamera" };
+        main = new GameObject("main", typeof(Camera)) { tag = "MainCamera" }.GetComponent<Camera>();
         main.transform.position = new Vector3(0, 10, -10);
         main.transform.forward = new Vector3(0, -1, 1);
-        var shadowCamera = new GameObject("shadowCamera", typeof(Camera)).GetComponent<Camera>();
-        var quad = new GameObject("quad", typeof(MeshFilter), typeof(MeshRenderer));
+        shadowCamera = new GameObject("shadowCamera", typeof(Camera)).GetComponent<Camera>();
+        quad = new GameObject("quad", typeof(MeshFilter), typeof(MeshRenderer));
         quad.GetComponent<MeshRenderer>().sharedMaterial = Util.Mat("ShadowOrth");
-        var hero = new GameObject("hero");
-        hero.Child("body", typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterial = Util.Mat("Hero", "_Opacity");
-        hero.transform.position = new Vector3(1, 0, 2);
-
-        var generator = new GameObject("shadow").AddComponent<ShadowGenerator>();
+        generator = new GameObject("shadow").AddComponent<ShadowGenerator>();
         generator.shadowCamera = shadowCamera;
         generator.shadowQuadObj = quad;
         generator.shadowQuad = quad.GetComponent<MeshRenderer>();
         generator.shadowMesh = quad.GetComponent<MeshFilter>();
         generator.shadowMat = Util.Mat("Shadow");
+    }
+
+    private static GameObject Caster(string name, Vector3 position)
+    {
+        var caster = new GameObject(name);
+        caster.Child("body", typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterial = Util.Mat("Hero", "_Opacity");
+        caster.transform.position = position;
+        return caster;
+    }
+
+    private static MeshRenderer Body(GameObject caster)
+    {
+        return caster.transform.Find("body").GetComponent<MeshRenderer>();
+    }
+
+    private CommandBuffer ShadowBuffer()
+    {
+        return shadowCamera.GetCommandBuffers(CameraEvent.AfterForwardOpaque)[0];
+    }
+
+    [Fact]
+    public void CastersInTheBandGetAQuadAndDrawsOutOfItNone()
+    {
+        var hero = Caster("hero", new Vector3(1, 0, 2));
         ShadowGenerator.AddRenderObject(hero);
         // The first frame turns the shadow camera to the main one's view; the second places the quad.
         Host.Frame(0.04f);
         Host.Frame(0.04f);
 
-        var mainBuffer = main.GetComponent<Camera>().GetCommandBuffers(CameraEvent.AfterForwardOpaque)[0];
-        var shadowBuffer = shadowCamera.GetCommandBuffers(CameraEvent.AfterForwardOpaque)[0];
+        var mainBuffer = main.GetCommandBuffers(CameraEvent.AfterForwardOpaque)[0];
+        var shadowBuffer = ShadowBuffer();
         Assert.Single(mainBuffer.draws);
         Assert.Same(generator.shadowQuad, mainBuffer.draws[0].Key);
-        Assert.Same(hero.transform.Find("body").GetComponent<MeshRenderer>(), Assert.Single(shadowBuffer.draws).Key);
+        Assert.Same(Body(hero), Assert.Single(shadowBuffer.draws).Key);
         Assert.Same(generator.textureOrginal, shadowCamera.targetTexture);
         Assert.Equal(1280, generator.textureOrginal.width);
         // The quad lies where the main camera looks at the ground, and the caster's corners around it.
@@ -51,5 +76,53 @@ public class ShadowGeneratorTests
         Assert.False(generator.shadowQuad.enabled);
         Assert.Empty(mainBuffer.draws);
         Assert.Empty(shadowBuffer.draws);
+    }
+
+    [Fact]
+    public void EachCasterKeepsItsOwnSlotBodyAndSharedMaterial()
+    {
+        var a = Caster("a", new Vector3(1, 0, 2));
+        var b = Caster("b", new Vector3(-1, 0, 2));
+        var material = Body(a).sharedMaterial;
+        ShadowGenerator.AddRenderObject(a);
+        ShadowGenerator.AddRenderObject(b);
+        Host.Frame(0.04f);
+        Host.Frame(0.04f);
+        // Reading a caster's material properties makes no copy of its material.
+        Assert.Same(material, Body(a).sharedMaterial);
+
+        // A's body goes while A stays listed: its slot draws nothing, and B's follows B.
+        Object.Destroy(Body(a).gameObject);
+        b.transform.position = new Vector3(-1, 0, 4);
+        Host.Frame(0.04f);
+        var vertices = generator.shadowMesh.mesh.vertices;
+        Assert.Equal(8, vertices.Length);
+        Assert.All(vertices.Take(4), v => Assert.Equal(Vector3.zero, v));
+        Assert.Equal(4.1f, vertices[4].z, 1);
+
+        // A caster without a body, listed after B left the band, draws none of B's renderers.
+        b.transform.position = new Vector3(-1, 0, 30);
+        ShadowGenerator.AddRenderObject(new GameObject("c"));
+        Host.Frame(0.04f);
+        Assert.Empty(ShadowBuffer().draws);
+    }
+
+    [Fact]
+    public void EnabledAgainItDrawsIntoItsTextureOnceMore()
+    {
+        var hero = Caster("hero", new Vector3(1, 0, 2));
+        generator.DefaultRenderObj.Add(hero);
+        Host.Frame(0.04f);
+        generator.enabled = false;
+        Assert.Empty(main.GetCommandBuffers(CameraEvent.AfterForwardOpaque));
+
+        generator.enabled = true;
+        Host.Frame(0.04f);
+        Host.Frame(0.04f);
+        Assert.NotNull(generator.textureOrginal);
+        Assert.Same(generator.textureOrginal, shadowCamera.targetTexture);
+        var mainBuffer = Assert.Single(main.GetCommandBuffers(CameraEvent.AfterForwardOpaque));
+        Assert.Same(generator.shadowQuad, Assert.Single(mainBuffer.draws).Key);
+        Assert.Same(Body(hero), Assert.Single(ShadowBuffer().draws).Key);
     }
 }

@@ -302,6 +302,15 @@ namespace UnityEngine
         }
 
         public void RemoveAllCommandBuffers() { mCommandBuffers.Clear(); }
+
+        public void RemoveCommandBuffer(CameraEvent evt, CommandBuffer buffer)
+        {
+            List<CommandBuffer> buffers;
+            if (mCommandBuffers.TryGetValue(evt, out buffers))
+            {
+                buffers.Remove(buffer);
+            }
+        }
     }
 
     public enum LightmapsMode
