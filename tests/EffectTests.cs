@@ -122,10 +122,17 @@ public class EffectTests
         Host.Run(0.2f, 0.1f);
         Assert.True(timer.isEnd);
 
-        timer.Start(-1, 0, false);
+        // Without a limit the run time is not capped, from the start or through a pause.
+        timer.Start(-1, 2, false);
         Host.Run(5f, 1f);
         Assert.False(timer.isEnd);
         Assert.Equal(-1, timer.restTime);
+        Assert.Equal(7, timer.passTime, 3);
+        timer.Pause();
+        Host.Run(1f, 1f);
+        timer.Resume();
+        Host.Run(1f, 1f);
+        Assert.Equal(8, timer.passTime, 3);
         timer.Stop();
         Assert.True(timer.isEnd);
         Assert.Equal(0, timer.progress);

@@ -23,9 +23,9 @@ namespace UT_Core
 		{
 			get 
 			{
-				// Capped at the limit. This value is only meaningful while the timer is running
-				// unpaused.
-				return Mathf.Min(m_limitTime, Time.realtimeSinceStartup - m_startTime + m_runTime); 
+				// Capped at the limit, if there is one. This value is only meaningful while the timer
+				// is running unpaused.
+				return Mathf.Min(m_limitTime < 0 ? float.MaxValue : m_limitTime, Time.realtimeSinceStartup - m_startTime + m_runTime); 
 			}
 		}
 
@@ -121,9 +121,9 @@ namespace UT_Core
 		public virtual void Start(float limitTime, float runTime, bool isPause)
 		{
 			m_limitTime = limitTime;
-			// The initial run time is clamped to the limit. A paused start records no start time,
-			// and Resume sets it.
-			m_runTime = Mathf.Min(limitTime, runTime);
+			// The initial run time is clamped to the limit, if there is one. A paused start records
+			// no start time, and Resume sets it.
+			m_runTime = Mathf.Min(limitTime < 0 ? float.MaxValue : limitTime, runTime);
 			m_isPause = isPause;
 			m_isRunning = true;
 			m_startTime = m_isPause ? 0 : Time.realtimeSinceStartup;
@@ -139,7 +139,7 @@ namespace UT_Core
 				m_isPause = true;
 				// Folds the elapsed time into the run time so resuming continues from the same
 				// point.
-				m_runTime = Mathf.Min(m_limitTime, m_runTime + Time.realtimeSinceStartup - m_startTime);
+				m_runTime = Mathf.Min(m_limitTime < 0 ? float.MaxValue : m_limitTime, m_runTime + Time.realtimeSinceStartup - m_startTime);
 			}
 		}
 
