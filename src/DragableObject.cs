@@ -5,9 +5,11 @@ public class DragableObject : MonoBehaviour, IDragHandler, IPointerDownHandler, 
     //拖拽时 
     public void OnDrag(PointerEventData eventData){
         Vector3 Targetpos = transform.localPosition;
-        // Screen-space mouse y is written straight into local y, so only the vertical position
-        // follows the pointer.
-        Targetpos.y = Input.mousePosition.y;
+        // The mouse is taken into the parent's space, so only the vertical position follows the
+        // pointer, whatever the parent's offset and the canvas's scale.
+        Vector2 localPoint;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)transform.parent, Input.mousePosition, eventData.pressEventCamera, out localPoint);
+        Targetpos.y = localPoint.y;
         transform.localPosition = Targetpos;
     }
 

@@ -56,8 +56,9 @@ public class NumTextAnimator : MonoBehaviour
             // of the way. Mathf.Lerp clamps t, so it holds at the target afterwards.
             var value = Mathf.Lerp(this.SourceNumber, mTargetNumber, Mathf.Pow(process, 4));
             var delta = Mathf.Abs(this.mCurrentNumber - value);
-            // The text is rewritten only after the value moves at least Precision.
-            if (delta >= Precision)
+            // The text is rewritten after the value moves at least Precision, and once more when
+            // it reaches the target.
+            if (delta >= Precision || process >= 1 && delta > 0)
             {
                 this.mCurrentNumber = value;
                 this.mText.text = string.Format(this.Formatter, this.mCurrentNumber);

@@ -13,14 +13,18 @@ public class UITests
     [Fact]
     public void DragableObjectFollowsThePointerUpAndDownAndPresses()
     {
-        var handle = new GameObject("handle").AddComponent<DragableObject>();
+        // An overlay canvas centred on an 800x600 screen, at half scale.
+        var canvas = new GameObject("canvas", typeof(RectTransform));
+        canvas.transform.position = new Vector3(400, 300, 0);
+        canvas.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        var handle = canvas.Child("handle").AddComponent<DragableObject>();
         handle.transform.localPosition = new Vector3(5, 0, 0);
         var pointer = new PointerEventData(null);
         handle.GetComponent<IPointerDownHandler>().OnPointerDown(pointer);
         Assert.Equal(new Vector3(0.95f, 0.95f, 0.95f), handle.transform.localScale);
         Input.mousePosition = new Vector3(300, 120, 0);
         handle.GetComponent<IDragHandler>().OnDrag(pointer);
-        Assert.Equal(new Vector3(5, 120, 0), handle.transform.localPosition);
+        Assert.Equal(new Vector3(5, -360, 0), handle.transform.localPosition);
         handle.GetComponent<IPointerUpHandler>().OnPointerUp(pointer);
         Assert.Equal(Vector3.one, handle.transform.localScale);
     }
@@ -60,5 +64,9 @@ public class UITests
         Assert.Equal("6", text.text);
         Host.Run(0.4f, 0.1f);
         Assert.Equal("100", text.text);
+        // The last step lies within Precision of the target, and the target is still shown.
+        animator.NewNumber = 2;
+        Host.Run(1f);
+        Assert.Equal("2", text.text);
     }
 }

@@ -18,6 +18,7 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public Vector2 position { get; set; }
+        public Camera pressEventCamera { get; set; }
     }
 
     public interface IEventSystemHandler { }
@@ -35,6 +36,19 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler
     {
         void OnPointerUp(PointerEventData eventData);
+    }
+}
+
+namespace UnityEngine
+{
+    public static class RectTransformUtility
+    {
+        /// <summary>No projection is run: the point is taken as on an overlay canvas, whose world units are pixels.</summary>
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = rect.InverseTransformPoint(screenPoint);
+            return true;
+        }
     }
 }
 
