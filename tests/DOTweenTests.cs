@@ -79,9 +79,9 @@ public class DOTweenTests
     }
 
     [Theory]
-    [InlineData(3, 1)]
-    [InlineData(5, 0)]
-    public void ResourceCollectionPlaysEveryPooledItemToTheTarget(int count, int completions)
+    [InlineData(3)]
+    [InlineData(5)]
+    public void ResourceCollectionPlaysEveryPooledItemToTheTarget(int count)
     {
         var effect = MakeEffect(3);
         var errors = new List<string>();
@@ -108,7 +108,7 @@ public class DOTweenTests
         Host.Run(1f);
         Assert.Equal(3, begun);
         Assert.Equal(new[] { 0, 1, 2 }, finished);
-        Assert.Equal(completions, completed);
+        Assert.Equal(1, completed);
         Assert.Equal(new Vector3(9999, 9999, 9999), first.position);
         Assert.Equal(Vector3.zero, first.localScale);
     }

@@ -92,7 +92,7 @@ namespace Plugins.MobaEditor.Scripts.UIExtensions.Effect
                 {
                     if (item != null)
                     {
-                        Destroy(item);
+                        Destroy(item.gameObject);
                     }
                 }
                 mItemPool.Clear();
@@ -236,8 +236,9 @@ namespace Plugins.MobaEditor.Scripts.UIExtensions.Effect
                         }
 
                         completeItemCounter++;
-                        // onComplete fires only once the finished count equals collectionCount.
-                        if (completeItemCounter == collectionCount)
+                        // onComplete fires once every item played has finished; the pool size caps
+                        // how many play.
+                        if (completeItemCounter == Math.Min(collectionCount, mItemPool.Count))
                         {
                             if (onComplete != null)
                             {
