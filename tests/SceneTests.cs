@@ -20,7 +20,7 @@ public class SceneTests
         var config = new GameObject("scene").AddComponent<SceneInfoConfig>();
 
         config.changeCameraType(SceneInfoConfig.CameraType.Ortho);
-        Assert.False(camera.orthographic);
+        Assert.True(camera.orthographic);
         config.changeCameraType(SceneInfoConfig.CameraType.Perspective);
         Assert.False(camera.orthographic);
         Assert.Equal(new Vector3(2, 16, 4), camera.transform.position);

@@ -55,7 +55,7 @@ public class SceneInfoConfig : MonoBehaviour
     private List<SceneIntersectionConfig> mIntersetionPtList = new List<SceneIntersectionConfig> { };
     /// <summary>
     /// Not serialized, so the camera mode always resets to Ortho on load, even if the scene camera
-    /// was left in perspective.
+    /// was left in perspective; changeCameraType then checks the camera itself.
     /// </summary>
     [NonSerialized]
     public CameraType mCameraType = CameraType.Ortho;
@@ -153,12 +153,12 @@ public class SceneInfoConfig : MonoBehaviour
 
     #region Scene Opetations
     /// <summary>
-    /// Does nothing when the mode is unchanged, so repeated calls do not reset camera height or
-    /// zoom. Requires a camera tagged MainCamera.
+    /// Does nothing when the mode and the camera are unchanged, so repeated calls do not reset
+    /// camera height or zoom. Requires a camera tagged MainCamera.
     /// </summary>
     public void changeCameraType(CameraType type)
     {
-        if (mCameraType == type)
+        if (mCameraType == type && Camera.main.orthographic == (type == CameraType.Ortho))
         {
             return;
         }
