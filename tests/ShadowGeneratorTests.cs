@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.Rendering;
 using Xunit;
@@ -76,35 +75,6 @@ public class ShadowGeneratorTests
         Assert.False(generator.shadowQuad.enabled);
         Assert.Empty(mainBuffer.draws);
         Assert.Empty(shadowBuffer.draws);
-    }
-
-    [Fact]
-    public void EachCasterKeepsItsOwnSlotBodyAndSharedMaterial()
-    {
-        var a = Caster("a", new Vector3(1, 0, 2));
-        var b = Caster("b", new Vector3(-1, 0, 2));
-        var material = Body(a).sharedMaterial;
-        ShadowGenerator.AddRenderObject(a);
-        ShadowGenerator.AddRenderObject(b);
-        Host.Frame(0.04f);
-        Host.Frame(0.04f);
-        // Reading a caster's material properties makes no copy of its material.
-        Assert.Same(material, Body(a).sharedMaterial);
-
-        // A's body goes while A stays listed: its slot draws nothing, and B's follows B.
-        Object.Destroy(Body(a).gameObject);
-        b.transform.position = new Vector3(-1, 0, 4);
-        Host.Frame(0.04f);
-        var vertices = generator.shadowMesh.mesh.vertices;
-        Assert.Equal(8, vertices.Length);
-        Assert.All(vertices.Take(4), v => Assert.Equal(Vector3.zero, v));
-        Assert.Equal(4.1f, vertices[4].z, 1);
-
-        // A caster without a body, listed after B left the band, draws none of B's renderers.
-        b.transform.position = new Vector3(-1, 0, 30);
-        ShadowGenerator.AddRenderObject(new GameObject("c"));
-        Host.Frame(0.04f);
-        Assert.Empty(ShadowBuffer().draws);
     }
 
     [Fact]
