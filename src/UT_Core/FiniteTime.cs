@@ -17,6 +17,14 @@ namespace UT_Core
 		protected bool m_isPause = true;	// 是否暂停.
 
 		///<summary>
+		///The cap on run time: the limit, or none when the limit is negative.
+		///</summary>
+		private float runTimeCap
+		{
+			get { return m_limitTime < 0 ? float.MaxValue : m_limitTime; }
+		}
+
+		///<summary>
 		///已经运行的时间.
 		///</summary>
 		public float passTime
@@ -25,7 +33,7 @@ namespace UT_Core
 			{
 				// Capped at the limit, if there is one. This value is only meaningful while the timer
 				// is running unpaused.
-				return Mathf.Min(m_limitTime < 0 ? float.MaxValue : m_limitTime, Time.realtimeSinceStartup - m_startTime + m_runTime); 
+				return Mathf.Min(runTimeCap, Time.realtimeSinceStartup - m_startTime + m_runTime); 
 			}
 		}
 
@@ -123,7 +131,7 @@ namespace UT_Core
 			m_limitTime = limitTime;
 			// The initial run time is clamped to the limit, if there is one. A paused start records
 			// no start time, and Resume sets it.
-			m_runTime = Mathf.Min(limitTime < 0 ? float.MaxValue : limitTime, runTime);
+			m_runTime = Mathf.Min(runTimeCap, runTime);
 			m_isPause = isPause;
 			m_isRunning = true;
 			m_startTime = m_isPause ? 0 : Time.realtimeSinceStartup;
@@ -139,7 +147,7 @@ namespace UT_Core
 				m_isPause = true;
 				// Folds the elapsed time into the run time so resuming continues from the same
 				// point.
-				m_runTime = Mathf.Min(m_limitTime < 0 ? float.MaxValue : m_limitTime, m_runTime + Time.realtimeSinceStartup - m_startTime);
+				m_runTime = Mathf.Min(runTimeCap, m_runTime + Time.realtimeSinceStartup - m_startTime);
 			}
 		}
 
