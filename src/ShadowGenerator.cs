@@ -337,8 +337,10 @@ public class ShadowGenerator : MonoBehaviour {
             mainShadowCommandBuffer = new CommandBuffer();
             mainShadowCommandBuffer.name = "MainShadow";
             // Requires shadowQuad and Camera.main to be non-null, otherwise this throws. The quad
-            // is drawn through the command buffer after opaques.
+            // is drawn through the command buffer after opaques, and shown with it, as UpdateQuad
+            // expects.
             mainShadowCommandBuffer.DrawRenderer(shadowQuad, shadowQuad.material);
+            shadowQuad.enabled = true;
             Camera.main.AddCommandBuffer(CameraEvent.AfterForwardOpaque, mainShadowCommandBuffer);
         }
     }
@@ -610,9 +612,7 @@ public class ShadowGenerator : MonoBehaviour {
 
     private void OnEnable() {
         // The binding camera is captured by Start, so this sets up again what OnDisable cleared.
-        // The new main buffer draws the quad, so the quad is shown with it, as at the first start.
         if (bindingCamera != null) {
-            shadowQuad.enabled = true;
             Start();
         }
     }
