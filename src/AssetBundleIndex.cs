@@ -70,10 +70,10 @@ public class AssetBundleIndex : MonoBehaviour
         else if (originList.Count > capacity)
         {
             //先缩小列表
-            for (int loopedValue1 = originList.Count - capacity; loopedValue1 > 0; --loopedValue1)
+            for (int excess = originList.Count - capacity; excess > 0; --excess)
             {
                 // Removes from the tail backwards, so earlier elements keep their positions.
-                originList.RemoveAt(capacity + loopedValue1 - 1);
+                originList.RemoveAt(capacity + excess - 1);
             }
 
             originList.Capacity = capacity;
@@ -90,14 +90,14 @@ public class AssetBundleIndex : MonoBehaviour
             RegulateObjectListCapacity(assetIndexs, assetNames.Count);
         }
 
-        for (int loopedValue = 0; loopedValue < assetNames.Count; ++loopedValue)
+        for (int i = 0; i < assetNames.Count; ++i)
         {
             int bundleIndex;
-            string bundleName = assetNames[loopedValue];
+            string bundleName = assetNames[i];
             if (string.IsNullOrEmpty(bundleName))
             {
                 // An empty name marks its slot as -1.
-                assetIndexs[loopedValue] = -1;
+                assetIndexs[i] = -1;
                 continue;
             }
             
@@ -106,15 +106,15 @@ public class AssetBundleIndex : MonoBehaviour
                 // With encryption the lookup uses the .ab name, while the stored name still
                 // becomes .assetbundle; e.g. "a/b.prefab" is looked up as "a/b.ab" and stored as
                 // "a/b.assetbundle".
-                bundleName = Path.ChangeExtension(assetNames[loopedValue], "ab");
+                bundleName = Path.ChangeExtension(assetNames[i], "ab");
             }
 
-            assetNames[loopedValue] = Path.ChangeExtension(assetNames[loopedValue], "assetbundle");
+            assetNames[i] = Path.ChangeExtension(assetNames[i], "assetbundle");
 
             // A name not found in the lookup leaves whatever index was already in that slot.
             if (bundleDic.TryGetValue(bundleName, out bundleIndex))
             {
-                assetIndexs[loopedValue] = bundleIndex;
+                assetIndexs[i] = bundleIndex;
             }
         }
     }
@@ -129,26 +129,26 @@ public class AssetBundleIndex : MonoBehaviour
             RegulateObjectListCapacity(assetIndexs, assetNames.Count);
         }
 
-        for (int loopedValue = 0; loopedValue < assetNames.Count; ++loopedValue)
+        for (int i = 0; i < assetNames.Count; ++i)
         {
             int bundleIndex;
-            string bundleName = assetNames[loopedValue];
+            string bundleName = assetNames[i];
             if (string.IsNullOrEmpty(bundleName))
             {
-                assetIndexs[loopedValue] = "-1";
+                assetIndexs[i] = "-1";
                 continue;
             }
 
             if (bEncrypt)
             {
-                bundleName = Path.ChangeExtension(assetNames[loopedValue], "ab");
+                bundleName = Path.ChangeExtension(assetNames[i], "ab");
             }
 
-            assetNames[loopedValue] = Path.ChangeExtension(assetNames[loopedValue], "assetbundle");
+            assetNames[i] = Path.ChangeExtension(assetNames[i], "assetbundle");
 
             if (bundleDic.TryGetValue(bundleName, out bundleIndex))
             {
-                assetIndexs[loopedValue] = bundleIndex.ToString();
+                assetIndexs[i] = bundleIndex.ToString();
             }
         }
     }
@@ -161,16 +161,16 @@ public class AssetBundleIndex : MonoBehaviour
         // With bEncrypt the index holds the .ab names, which VerifyAssetIndex looks up.
         infoList.Clear();
         string[] bundleNames = AssetDatabase.GetAllAssetBundleNames();
-        for (int loopedValue = 0; loopedValue < bundleNames.Length; ++loopedValue)
+        for (int i = 0; i < bundleNames.Length; ++i)
         {
             AssetBundleInfo info = new AssetBundleInfo();
-            info.index = loopedValue;
-            info.bundleName = bEncrypt ? Path.ChangeExtension(bundleNames[loopedValue], "ab") : bundleNames[loopedValue];
+            info.index = i;
+            info.bundleName = bEncrypt ? Path.ChangeExtension(bundleNames[i], "ab") : bundleNames[i];
             info.project = project;
             info.bEncrypted = bEncrypt;
-            info.assetList.AddRange(AssetDatabase.GetAssetPathsFromAssetBundle(bundleNames[loopedValue]));
+            info.assetList.AddRange(AssetDatabase.GetAssetPathsFromAssetBundle(bundleNames[i]));
             info.type = GetManifestType(info.assetList[0]);
-            foreach (string dependency in AssetDatabase.GetAssetBundleDependencies(bundleNames[loopedValue], false))
+            foreach (string dependency in AssetDatabase.GetAssetBundleDependencies(bundleNames[i], false))
             {
                 info.dependencies.Add(Array.IndexOf(bundleNames, dependency));
             }
@@ -272,10 +272,10 @@ public class AssetBundleIndex : MonoBehaviour
     public void RefreshBundleDictionary()
     {
         bundleDic.Clear();
-        for (int loopedValue = 0; loopedValue < infoList.Count; ++loopedValue)
+        for (int i = 0; i < infoList.Count; ++i)
         {
-            AssetBundleInfo info = infoList[loopedValue];
-            bundleDic[info.bundleName] = loopedValue;
+            AssetBundleInfo info = infoList[i];
+            bundleDic[info.bundleName] = i;
         }
     }
 
