@@ -198,11 +198,11 @@ namespace Assets.Plugins.MobaEditor.Scripts
     {
         #region Data Field
         [SerializeField]
-        private List<global::SC.Basic.FixNum.FixVec2> path;
+        private List<FixVec2> path;
 
         public SceneInfoPathConfig()
         {
-            path = new List<global::SC.Basic.FixNum.FixVec2>();
+            path = new List<FixVec2>();
         }
         #endregion
 
@@ -210,12 +210,12 @@ namespace Assets.Plugins.MobaEditor.Scripts
         /// <summary>
         /// Throws ArgumentOutOfRangeException when i is outside 0 to getPathCount()-1.
         /// </summary>
-        public global::SC.Basic.FixNum.FixVec2 getPathById(int i)
+        public FixVec2 getPathById(int i)
         {
             return path[i];
         }
 
-        public void addPath(global::SC.Basic.FixNum.FixVec2 elem)
+        public void addPath(FixVec2 elem)
         {
             path.Add(elem);
         }
@@ -238,11 +238,11 @@ namespace Assets.Plugins.MobaEditor.Scripts
         [SerializeField]
         private string mInterPtName;
         [SerializeField]
-        private global::SC.Basic.FixNum.FixVec2 mInterPtPosition = new global::SC.Basic.FixNum.FixVec2();
+        private FixVec2 mInterPtPosition = new FixVec2();
         [SerializeField]
-        private global::SC.Basic.FixNum.FixVec2 mInterPtOpenDoorPosition = new global::SC.Basic.FixNum.FixVec2();
+        private FixVec2 mInterPtOpenDoorPosition = new FixVec2();
         [SerializeField]
-        private global::SC.Basic.FixNum.FixVec2 mInterPtOpenSkillPosition = new global::SC.Basic.FixNum.FixVec2();
+        private FixVec2 mInterPtOpenSkillPosition = new FixVec2();
         [SerializeField]
         private SceneInfoPathConfig mInterPtFaceList = new SceneInfoPathConfig();
         [SerializeField]
