@@ -119,7 +119,7 @@ namespace Plugins.Collision.SeparatingAxis
 				// It's a point not a line segment.  
 				dx = pt.X - p1.X;
 				dy = pt.Y - p1.Y;
-				return (Fix)1000000;
+				return 1000000;
 			}
 
 			// Calculate the t that minimizes the distance.  

@@ -8,7 +8,7 @@ namespace Plugins.MobaEditor.Scripts.AssetBundle
         public string            ManifestName;
         public string            ManifestFolder;
 
-        public UnityEngine.AssetBundleManifest ManifestBundle; 
+        public AssetBundleManifest ManifestBundle; 
 
         /// <summary>
         /// Matches the enum member name exactly with case; unknown text gives none.

@@ -5,7 +5,7 @@ namespace Assets.Target.App.Game.Utils
     /// <summary>
     /// 加载天空盒 命令
     /// </summary>
-    public class LoadSkyBox : UnityEngine.MonoBehaviour
+    public class LoadSkyBox : MonoBehaviour
     {
         [SerializeField]
         private Material m_Skybox;
