@@ -38,14 +38,12 @@ public class CameraShaker : MonoBehaviour
     /// </summary>
     public CameraShaker()
     {
-        Dictionary<ShakeLevel, ShakeConfig> tempConfig = new Dictionary<ShakeLevel, ShakeConfig>();
+        mShakeConfigs = new Dictionary<ShakeLevel, ShakeConfig>();
 
         // Values in order are duration, position strength, vibrato, randomness and fade out.
-        tempConfig.Add(ShakeLevel.L1, new ShakeConfig(0.1f, 0.07f, 30, 0, true));
-        tempConfig.Add(ShakeLevel.L2, new ShakeConfig(0.1f, 0.1f, 40, 0, true));
-        tempConfig.Add(ShakeLevel.L3, new ShakeConfig(0.13f, 0.15f, 50, 0, true));
-
-        mShakeConfigs = tempConfig;
+        mShakeConfigs.Add(ShakeLevel.L1, new ShakeConfig(0.1f, 0.07f, 30, 0, true));
+        mShakeConfigs.Add(ShakeLevel.L2, new ShakeConfig(0.1f, 0.1f, 40, 0, true));
+        mShakeConfigs.Add(ShakeLevel.L3, new ShakeConfig(0.13f, 0.15f, 50, 0, true));
     }
 
     public void ShakeCameraByLevel(ShakeLevel level)

@@ -118,8 +118,7 @@ namespace UT_Core
 					return 0;
 				}
                 // For example, limit 2 with 0.5 remaining gives 0.75.
-                var f = Mathf.Min(1 - restTime / m_limitTime, 1);
-                return f;
+                return Mathf.Min(1 - restTime / m_limitTime, 1);
 			}
 		}
 

@@ -150,7 +150,6 @@ namespace Plugins.Collision.SeparatingAxis
 				dx = pt.X - closest.X;
 				dy = pt.Y - closest.Y;
 
-				FixVec2 v = p1 + t * (p2 - p1);
 				crossVector = (closest - pt);
 			}
 
@@ -283,8 +282,7 @@ namespace Plugins.Collision.SeparatingAxis
 
 				// The shifted axis is the one that cuts the approximation of the circle closest to the polygon's corner.  
 				FixVec2 shiftedAxis =  polygonB.Points [shiftPolygonIndex] - circleA.Center;
-				FixVec2 normalizedShiftedAxis = shiftedAxis;
-				normalizedShiftedAxis = normalizedShiftedAxis.Normalize ();
+				FixVec2 normalizedShiftedAxis = shiftedAxis.Normalize ();
 				Fix minA = 0;
 				Fix minB = 0;
 				Fix maxA = 0;

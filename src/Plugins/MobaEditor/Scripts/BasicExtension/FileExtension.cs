@@ -68,8 +68,7 @@ namespace Plugins.MobaEditor.Scripts.BasicExtension
                 return null;
             }
 
-            string suffix = path.Substring (invIndex);
-            return suffix;
+            return path.Substring (invIndex);
 
         }
 

@@ -125,8 +125,7 @@ namespace Plugins.MobaEditor.Scripts.UIExtensions.Effect
             // get the same seed and the same value, so the retry loop below repeats until the
             // clock advances.
             var ran = new Random((int) (seed & 0xffffffffL) | (int) (seed >> 32));
-            var random = (float) (ran.NextDouble() * (maxValue - minValue) + minValue);
-            return random;
+            return (float) (ran.NextDouble() * (maxValue - minValue) + minValue);
         }
 
         /// <summary>
@@ -322,9 +321,7 @@ namespace Plugins.MobaEditor.Scripts.UIExtensions.Effect
             var radian = Math.PI * 2 / 360 * degrees;
             var x = (float)(origin.x + Math.Sin(radian) * radius);
             var y = (float) (origin.y + Math.Cos(radian) * radius);
-            var point = new Vector2(x, y);
-
-            return point;
+            return new Vector2(x, y);
         }
     }
 }
