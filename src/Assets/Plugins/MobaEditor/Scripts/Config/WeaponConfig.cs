@@ -30,9 +30,9 @@ namespace Assets.Plugins.MobaEditor.Scripts.Config
             /// 100 becomes Enemy_Impact 10100, so an own effect and an enemy effect never share a
             /// value.
             /// </summary>
-            Enemy_Impact = 100 + 10000,
-            Enemy_Disappear = 200 + 10000,
-            Enemy_Muzzle_Flare = 300 + 10000,
+            Enemy_Impact = Impact + (int)EffectDistance.Enemy_Distance,
+            Enemy_Disappear = Disappear + (int)EffectDistance.Enemy_Distance,
+            Enemy_Muzzle_Flare = Muzzle_Flare + (int)EffectDistance.Enemy_Distance,
             /// <summary>
             /// 20000 lies above every enemy value, which top out at 10300.
             /// </summary>
