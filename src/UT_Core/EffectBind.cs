@@ -84,8 +84,8 @@ namespace UT_Core
                 {
                     vRenderer.material.color = color;
                 }
-                var vMaim = vParSys.main;
-                vMaim.startColor = color;
+                var vMain = vParSys.main;
+                vMain.startColor = color;
             }
 
             // 设置拖尾颜色.
